@@ -29,7 +29,7 @@ public class Enemy : MonoBehaviour {
 	int hitAnim = 6;
 	[HideInInspector]
 	public int dieAnimState = 5;
-    bool walking = true;
+    bool walking = false;
 
     void Start() {
 		if(Player == null) {

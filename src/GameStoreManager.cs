@@ -49,7 +49,7 @@ public class GameStoreManager : Singleton<GameStoreManager> {
 					}),
 				new KeyValuePair<string, System.Action>("WatchVideo",()=>
 					{
-						WatchVideo(item.iAP.itemSKU);
+						WatchVideo(item);
 					}),
 				new KeyValuePair<string, System.Action>("Cancel",()=>
 					{
@@ -58,8 +58,36 @@ public class GameStoreManager : Singleton<GameStoreManager> {
 		}
 	}
 
-	void WatchVideo(string str)
+	SubCategoryAttributes videoItem;
+
+	void WatchVideo(SubCategoryAttributes item)
 	{
+		if(AdsManager.Instance.HasRewardedVideo())
+		{
+			videoItem = item;
+			AdsManager.Instance.OnRewardedVideoCallBack += Instance_OnRewardedVideoCallBack;
+			AdsManager.Instance.ShowRewardedVideo(item.iAP.itemSKU);
+		}
+		else
+		{
+			UIManager.Instance.ShowPopup(PopupInEffects.Right, UIPopupType.OneButtonPopup, "Not Availvable", "Sorry, AD is not available at the moment, please try later.",
+				new KeyValuePair<string, System.Action>("OK", UIManager.Instance.DismissPopup));
+		}
+	}
+
+	// Each completed video counts under the sku; at the item's total, the item is given.
+	void Instance_OnRewardedVideoCallBack(RewardVideoResults result, string sku, int amount)
+	{
+		if(result.Equals(RewardVideoResults.Completed))
+		{
+			GameConfiguration.SetVariableIntegerGameKeyValue(sku, 1);
+			if(GameConfiguration.GetIntegerGameKeyValue(sku) >= videoItem.watchVideo.totalVideosCount)
+			{
+				GameConfiguration.SetIntegerGameKeyValue(sku, 0);
+				GameConfiguration.SetVariableIntegerGameKeyValue(videoItem.itemKey, videoItem.itemQuantity);
+			}
+		}
+		AdsManager.Instance.OnRewardedVideoCallBack -= Instance_OnRewardedVideoCallBack;
 	}
 
 	void PurchaseByGold(SubCategoryAttributes item)

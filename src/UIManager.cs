@@ -292,9 +292,8 @@ public class UIManager : Singleton<UIManager>
     public void PlayLockedLevel()
     {
         GameConfiguration.PlayButtonSound();
-        // The gate checks for 25 levels, but the popup text says 15. Type 2 is only stored when
-        // the configuration instance exists.
-        if (GameConfiguration.GetIntegerGameKeyValue(GameConfiguration.gamePlayerLevelKey) >= 25)
+        // Type 2 is only stored when the configuration instance exists.
+        if (GameConfiguration.GetIntegerGameKeyValue(GameConfiguration.gamePlayerLevelKey) >= 15)
         {
             if (AdsManager.Instance)
             {
@@ -331,17 +330,17 @@ public class UIManager : Singleton<UIManager>
     {
         // A stored 0 means sound on and 1 means off. The click sound plays only when turning sound
         // off, while the volume is still 1.
-        if (PlayerPrefs.GetInt("Sound", 0) == 0)
+        if (PlayerPrefs.GetInt(GameConfiguration.gameSoundKey, 0) == 0)
         {
-            PlayerPrefs.SetInt("Sound", 1);
+            GameConfiguration.PlayButtonSound();
+            PlayerPrefs.SetInt(GameConfiguration.gameSoundKey, 1);
 
             
 
         }
         else
         {
-            GameConfiguration.PlayButtonSound();
-            PlayerPrefs.SetInt("Sound", 0);
+            PlayerPrefs.SetInt(GameConfiguration.gameSoundKey, 0);
         }
         Debug.Log("sound Called");
         setUpSound();
@@ -349,7 +348,7 @@ public class UIManager : Singleton<UIManager>
 
     void setUpSound ()
     {
-        if (PlayerPrefs.GetInt("Sound", 0) == 0)
+        if (PlayerPrefs.GetInt(GameConfiguration.gameSoundKey, 0) == 0)
         {
             soundsImg.sprite = soundOn;
             AudioListener.volume = 1;

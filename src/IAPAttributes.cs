@@ -1,0 +1,6 @@
+[System.Serializable]
+public class IAPAttributes
+{
+	public string itemSKU;
+	public string itemIAPPrice;
+}

@@ -1,0 +1,7 @@
+public enum PopupInEffects
+{
+	Left,
+	Right,
+	Top,
+	Bottom
+}

@@ -1,0 +1,6 @@
+public enum PurchaseType
+{
+	Cash,
+	Gold,
+	IAP
+}

@@ -1,0 +1,9 @@
+public enum UIScreenType
+{
+	Main,
+	Settings,
+	DailyBonus,
+	Arsenal,
+	Store,
+	UserProfile
+}

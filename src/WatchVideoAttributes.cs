@@ -1,0 +1,5 @@
+[System.Serializable]
+public class WatchVideoAttributes
+{
+	public int totalVideosCount;
+}

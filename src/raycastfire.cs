@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class raycastfire : MonoBehaviour {
+
+	public GameObject bloodImpact;
+
+	public void BloodImpact()
+	{
+		bloodImpact.SetActive(true);
+	}
+}
