@@ -24,15 +24,15 @@ public class DamageManager : MonoBehaviour
 		// Damage stops once hp reaches zero, so a second hit after death cannot call GotHit again.
 		if(hp>0){
 			hp-=damage;
-			if(hp<=0){
-                healthSlider.gameObject.SetActive(false);
-                FindObjectOfType<raycastfire>().BloodImpact();
-            }
             healthSlider.value = hp;
             // With maxHP 100, the bar turns red once hp falls below 20.
             if ((float)hp / (float)(maxHP) < 0.2f)
             {
                 healthSlider.GetComponentsInChildren<Image>()[1].color = new Color(255, 0, 0);
+            }
+			if(hp<=0){
+                healthSlider.gameObject.SetActive(false);
+                FindObjectOfType<raycastfire>().BloodImpact();
             }
             ZombieUIManager.instance.enemyHealth.text = "" + hp;
             GetComponent<Enemy>().GotHit();

@@ -79,7 +79,7 @@ namespace UnityEngine
             }
             foreach (var c in live.Where(c => c && c.gameObject.activeInHierarchy))
                 Call(c, "Update");
-            foreach (var r in routines.ToList().Where(r => !r.done && Time.time >= r.until))
+            foreach (var r in routines.ToList().Where(r => !r.done && Time.time > r.until))
                 Step(r);
             routines.RemoveAll(r => r.done);
         }
