@@ -37,7 +37,8 @@ public static class Program
                 default: throw new ArgumentException("Unknown command: " + line);
             }
         }
-        catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
+        // As in the engine, a failing command is written out and the game goes on.
+        catch (Exception e)
         {
             Console.WriteLine("Error: " + e.Message);
         }

@@ -49,7 +49,7 @@ public class MenuTests : Game
         Assert.Equal((0f, 1f), (One<UIManager>().mainMenuParent.GetComponent<CanvasGroup>().alpha, One<UIManager>().settingsPanel.GetComponent<CanvasGroup>().alpha));
         Click("BackFromSetting");
         Assert.Equal(0f, One<UIManager>().settingsPanel.GetComponent<CanvasGroup>().alpha);
-        Assert.Throws<System.ArgumentException>(() => Click("Sensitivity"));
+        Assert.Throws<System.ArgumentException>(() => Click("BackFromSetting"));
     }
 
     [Fact]
