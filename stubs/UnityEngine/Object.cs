@@ -32,13 +32,13 @@ namespace UnityEngine
                 return;
             }
             var g = (GameObject)obj;
-            g.transform.parent = null;
-            Engine.roots.Remove(g);
             foreach (var each in g.Tree().ToList())
             {
                 each.destroyed = each.transform.destroyed = true;
                 each.components.ForEach(k => k.destroyed = true);
             }
+            // Off its parent or out of the roots; a destroyed object is not made a root again.
+            g.transform.parent = null;
         }
 
         public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).kept = true;
