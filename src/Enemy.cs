@@ -68,8 +68,8 @@ public class Enemy : MonoBehaviour {
 	}
 	
 	void Update() {
-       // Within 1.5 units, non-brute enemies stop and attack. The attacking flag makes this run
-       // once per approach, and walking is set so that leaving range restarts the chase.
+       // Within 1.5 units, non-brute enemies stop and attack (a brute within 4, below). The attacking
+       // flag makes this run once per approach, and walking is set so that leaving range restarts the chase.
        if (Vector3.Distance(transform.position, Player.transform.position) < 1.5f && !bruteBoss) {
 			transform.LookAt(Player.transform);
             if (!attacking)
@@ -80,7 +80,7 @@ public class Enemy : MonoBehaviour {
                 walking = true;
             }
         }
-        else if (walking == true)
+        else if (walking == true && (!bruteBoss || Vector3.Distance(transform.position, Player.transform.position) >= 4.0f))
         {
             // This runs once after leaving range. The destination is set here, not refreshed every
             // frame.
@@ -98,7 +98,7 @@ public class Enemy : MonoBehaviour {
                 animator.SetInteger("animState", thirdAnim);
                 agent.destination = transform.position;
                 attacking = true;
-                
+                walking = true;
             }
         }
 	}
@@ -137,6 +137,8 @@ public class Enemy : MonoBehaviour {
             
         }
         agent.speed = 0; 
+        // No more Update calls, so the death animation and the stopped agent stay for the five seconds.
+        enabled = false;
 		GetComponent<Enemy>().animator.SetInteger("animState",GetComponent<Enemy>().dieAnimState);
 		// The five-second delay leaves time for the death animation.
 		Destroy(gameObject,5);		

@@ -103,6 +103,8 @@ public class UIMain : MonoBehaviour
         {
             if (AdsManager.Instance.HasRewardedVideo())
             {
+                // Removed first, so a second tap before the callback still leaves one subscription.
+                AdsManager.Instance.OnRewardedVideoCallBack -= Instance_OnRewardedVideoCallBack;
                 AdsManager.Instance.OnRewardedVideoCallBack += Instance_OnRewardedVideoCallBack;
                 AdsManager.Instance.ShowRewardedVideo("StarterPack");
             }

@@ -136,11 +136,10 @@ public class UIManager : Singleton<UIManager>
             }
         }
 
-        // Only finds a screen when every UIScreenType value has a child screen, since any unfilled
-        // entry is still null and reading isVisible on it throws. When no child is visible,
-        // activeScreen stays null, and the first GoToScreen shows the target without hiding or
-        // recording history.
-        activeScreen = screenRefs.Where(n => n.Value.isVisible).Select(n => n.Value).FirstOrDefault();
+        // Unfilled entries (screens missing from the UI root) are still null and are skipped. When
+        // no child is visible, activeScreen stays null, and the first GoToScreen shows the target
+        // without hiding or recording history.
+        activeScreen = screenRefs.Where(n => n.Value != null && n.Value.isVisible).Select(n => n.Value).FirstOrDefault();
         fade = FindObjectOfType<FadeInOut>();
         setUpSound();
     }
@@ -220,9 +219,11 @@ public class UIManager : Singleton<UIManager>
         }
          else
         {
+            // Cleared even while the panel is still hidden, so a Delay pending from Store or
+            // Arsenal keeps it hidden.
+            pnlStatus = false;
             if (pnl_Top.activeInHierarchy)
             {
-                pnlStatus = false;
                 pnl_Top.SetActive(pnlStatus);
             }
            

@@ -60,6 +60,9 @@ public class GameplayTests : Game
         Assert.Equal((-1, "-1"), (zombie.GetComponent<DamageManager>().hp, Text("EnemyHealth")));
         Assert.True(Shown("BloodImpact") && zombie.GetComponentInChildren<Slider>() == null);
         Assert.Equal(5, AnimState(zombie));
+        One<playercontroller>().transform.position = zombie.transform.position;
+        Engine.Frame();
+        Assert.Equal(5, AnimState(zombie));
         Engine.Run(5);
         Assert.False(zombie);
     }
@@ -131,12 +134,15 @@ public class GameplayTests : Game
     }
 
     [Fact]
-    public void A_brute_attacks_from_4_units()
+    public void A_brute_attacks_from_4_units_and_chases_again()
     {
         var brute = Object.Instantiate(WaveSystem.instance.zombie).GetComponent<Enemy>();
         brute.bruteBoss = true;
         brute.transform.position = new Vector3(3, 0, 0);
         Engine.Frame();
         Assert.Equal(3, AnimState(brute.gameObject));
+        One<playercontroller>().transform.position = new Vector3(-5, 0, 0);
+        Engine.Frame();
+        Assert.Equal((7, new Vector3(-5, 0, 0)), (AnimState(brute.gameObject), brute.GetComponent<NavMeshAgent>().destination));
     }
 }

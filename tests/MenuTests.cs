@@ -206,6 +206,16 @@ public class MenuTests : Game
     }
 
     [Fact]
+    public void A_UI_root_missing_a_screen_still_starts_on_the_visible_one()
+    {
+        var root = One<UIManager>().gameObject;
+        One<UIManager>().GoToScreen(UIScreenType.Arsenal);
+        Object.Destroy(root.transform.GetChild((int)UIScreenType.Settings).gameObject);
+        var ui = Object.Instantiate(root).GetComponent<UIManager>();
+        Assert.Equal(UIScreenType.Arsenal, ui.GetActiveScreenType());
+    }
+
+    [Fact]
     public void Configuration_defaults_are_written_once_and_a_second_one_is_destroyed()
     {
         GameConfiguration.SetIntegerGameKeyValue("dollars", 7);

@@ -77,7 +77,8 @@ namespace UnityEngine
                 if (c && c.gameObject.activeInHierarchy)
                     Call(c, "Start");
             }
-            foreach (var c in live.Where(c => c && c.gameObject.activeInHierarchy))
+            // A disabled behaviour gets no Update; its coroutines go on, as in the engine.
+            foreach (var c in live.Where(c => c && c.gameObject.activeInHierarchy && !(c is Behaviour b && !b.enabled)))
                 Call(c, "Update");
             foreach (var r in routines.ToList().Where(r => !r.done && Time.time > r.until))
                 Step(r);

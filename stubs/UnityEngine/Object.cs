@@ -112,6 +112,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
+        public bool enabled = true;
     }
 
     public class MonoBehaviour : Behaviour
