@@ -68,8 +68,9 @@ public class Enemy : MonoBehaviour {
 	}
 	
 	void Update() {
-       // Within 1.5 units, non-brute enemies stop and attack (a brute within 4, below). The attacking
-       // flag makes this run once per approach, and walking is set so that leaving range restarts the chase.
+       // Within 1.5 units, non-brute enemies stop and attack; a brute does so within 4, below. The
+       // attacking flag makes this run once per approach, and walking is set so that leaving range
+       // restarts the chase.
        if (Vector3.Distance(transform.position, Player.transform.position) < 1.5f && !bruteBoss) {
 			transform.LookAt(Player.transform);
             if (!attacking)

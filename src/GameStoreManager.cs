@@ -65,6 +65,8 @@ public class GameStoreManager : Singleton<GameStoreManager> {
 		if(AdsManager.Instance.HasRewardedVideo())
 		{
 			videoItem = item;
+			// Removed first, so a second tap before the callback still leaves one subscription.
+			AdsManager.Instance.OnRewardedVideoCallBack -= Instance_OnRewardedVideoCallBack;
 			AdsManager.Instance.OnRewardedVideoCallBack += Instance_OnRewardedVideoCallBack;
 			AdsManager.Instance.ShowRewardedVideo(item.iAP.itemSKU);
 		}
