@@ -104,8 +104,6 @@ public class GameStoreManager : Singleton<GameStoreManager> {
 		}
 	}
 
-	static System.Action mw ;
-
 	void ShowPopup()
 	{
 	}

@@ -25,7 +25,6 @@ public class UIMain : MonoBehaviour
     [SerializeField] private Button btn_Play;
     [SerializeField] private string link_PrivacyPolicy = null;
     [SerializeField] private string link_MoreGames = null;
-    private static Action mc;
 
     private void Awake()
     {
