@@ -61,9 +61,7 @@ public class GameConfiguration : MonoBehaviour {
 
 	public static float GetFloatGameKeyValue(string keyName)
 	{
-		float value = PlayerPrefs.GetFloat(keyName,0);
-
-		return value;
+		return PlayerPrefs.GetFloat(keyName,0);
 	}
 
 	public static void SetFloatGameKeyValue(string keyName,float value)
@@ -73,9 +71,7 @@ public class GameConfiguration : MonoBehaviour {
 
 	public static string GetStringGameKeyValue(string keyName)
 	{
-		string value = PlayerPrefs.GetString(keyName,"null");
-		return value;
-
+		return PlayerPrefs.GetString(keyName,"null");
 	}
 
 	public static void SetStringGameKeyValue(string keyName,string value)
@@ -85,18 +81,11 @@ public class GameConfiguration : MonoBehaviour {
 
 	public static int GetIntegerGameKeyValue(string keyname)
 	{	
-		int value = PlayerPrefs.GetInt(keyname,0);
-		return value;
+		return PlayerPrefs.GetInt(keyname,0);
 	}
 
 	public static void SetIntegerGameKeyValue(string keyName,int value)
 	{
-		int _tempCash =0;
-		if(keyName.Equals(gameCashKey) || keyName.Equals(gameGoldKey))
-		{
-			_tempCash = GetIntegerGameKeyValue(keyName);
-		}
-
 		PlayerPrefs.SetInt(keyName,value); 
 
 	}
