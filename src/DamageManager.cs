@@ -26,7 +26,7 @@ public class DamageManager : MonoBehaviour
 			hp-=damage;
             healthSlider.value = hp;
             // With maxHP 100, the bar turns red once hp falls below 20.
-            if ((float)hp / (float)(maxHP) < 0.2f)
+            if ((float)hp / maxHP < 0.2f)
             {
                 healthSlider.GetComponentsInChildren<Image>()[1].color = new Color(255, 0, 0);
             }
@@ -45,10 +45,9 @@ public class DamageManager : MonoBehaviour
 		hp-=damage;
 	}
 	public void AfterDead(){
-		int AddScore = Score;
 		ScoreManager objScoreManager = (ScoreManager)FindObjectOfType(typeof(ScoreManager));
 		if(objScoreManager){
-			objScoreManager.AddScore(AddScore, distancedamage);
+			objScoreManager.AddScore(Score, distancedamage);
 		}
 	}
 }

@@ -140,7 +140,7 @@ public class Enemy : MonoBehaviour {
         agent.speed = 0; 
         // No more Update calls, so the death animation and the stopped agent stay for the five seconds.
         enabled = false;
-		GetComponent<Enemy>().animator.SetInteger("animState",GetComponent<Enemy>().dieAnimState);
+		animator.SetInteger("animState",dieAnimState);
 		// The five-second delay leaves time for the death animation.
 		Destroy(gameObject,5);		
 	}
