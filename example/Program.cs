@@ -64,11 +64,11 @@ public static class Program
         Engine.Frame();
     }
 
-    // A bullet of that damage, fired from the gun, hits the zone.
+    // A bullet of that damage hits the zone.
     public static void Shoot(string name, int damage)
     {
         var zone = Find<Hit_Body>(name, z => z.gameObject.name == name);
-        var bullet = new AS_Bullet { pointShoot = Engine.All<raycastfire>().First().transform.position, Damage = damage };
+        var bullet = new AS_Bullet { Damage = damage };
         zone.OnHit(new RaycastHit { point = zone.transform.position }, bullet);
         Engine.Frame();
     }

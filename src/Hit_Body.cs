@@ -16,8 +16,6 @@ public class Hit_Body : AS_BulletHiter {
 
     public override void OnHit(RaycastHit hit, AS_Bullet bullet)
     {
-        float dist = Vector3.Distance(bullet.pointShoot, hit.point);
-
         if (damageManage)
         {
             // The cast truncates, so Damage 25 with DamageMult 1.5 gives 37.
