@@ -24,8 +24,8 @@ public class Enemy : MonoBehaviour {
 	float runSpeed = 1.7f;
     float initialWaitTime = 2.3f;
 	int firstAnim = 8;
-    int secondAnim = 7;
-    int thirdAnim = 3;
+    int chaseAnim = 7;
+    int attackAnim = 3;
 	int hitAnim = 6;
 	[HideInInspector]
 	public int dieAnimState = 5;
@@ -48,15 +48,15 @@ public class Enemy : MonoBehaviour {
 		if(runningZombie){
 			runSpeed = 1.8f; 
 			firstAnim = 8;
-			secondAnim = 8;
-			thirdAnim = 3;
+			chaseAnim = 8;
+			attackAnim = 3;
 			initialWaitTime = 2.3f;
 			dieAnimState = 5;
 		}else if(walkingZombie){
 			runSpeed = 0.9f; 
 			firstAnim = 0;
-			secondAnim = 0;
-			thirdAnim = 3;
+			chaseAnim = 0;
+			attackAnim = 3;
 			initialWaitTime = 1.3f;
 			dieAnimState = 5;
 		}
@@ -75,7 +75,7 @@ public class Enemy : MonoBehaviour {
 			transform.LookAt(Player.transform);
             if (!attacking)
             {
-                animator.SetInteger("animState", thirdAnim);
+                animator.SetInteger("animState", attackAnim);
                 agent.destination = transform.position;
                 attacking = true;
                 walking = true;
@@ -87,7 +87,7 @@ public class Enemy : MonoBehaviour {
             // frame.
             attacking = false;
             agent.destination = Player.transform.position;
-            animator.SetInteger("animState", secondAnim);
+            animator.SetInteger("animState", chaseAnim);
             walking = false;
         }
 
@@ -96,7 +96,7 @@ public class Enemy : MonoBehaviour {
             transform.LookAt(Player.transform);
             if (!attacking)
             {
-                animator.SetInteger("animState", thirdAnim);
+                animator.SetInteger("animState", attackAnim);
                 agent.destination = transform.position;
                 attacking = true;
                 walking = true;
@@ -108,7 +108,7 @@ public class Enemy : MonoBehaviour {
 		// Movement waits initialWaitTime before the first chase.
 		yield return new WaitForSeconds(initialWaitTime);
 		agent.SetDestination(Player.transform.position);
-		animator.SetInteger("animState", secondAnim);
+		animator.SetInteger("animState", chaseAnim);
 	}
 
     public void GotHit() {
