@@ -24,10 +24,10 @@ public class GameConfiguration : MonoBehaviour {
 	{
 		if(!instance)
 		{
-			instance = GetComponent<GameConfiguration>();
+			instance = this;
 			DontDestroyOnLoad(gameObject);
 		}
-		else if(instance != GetComponent<GameConfiguration>())
+		else if(instance != this)
 		{
 			Destroy(gameObject);
 		}
