@@ -45,7 +45,7 @@ public class DamageManager : MonoBehaviour
 		hp-=damage;
 	}
 	public void AfterDead(){
-		ScoreManager objScoreManager = (ScoreManager)FindObjectOfType(typeof(ScoreManager));
+		ScoreManager objScoreManager = FindObjectOfType<ScoreManager>();
 		if(objScoreManager){
 			objScoreManager.AddScore(Score, distancedamage);
 		}

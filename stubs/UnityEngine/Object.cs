@@ -43,7 +43,6 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).kept = true;
         public static T FindObjectOfType<T>() where T : Object => Engine.All<T>().FirstOrDefault();
-        public static Object FindObjectOfType(Type type) => Engine.All<Object>().FirstOrDefault(type.IsInstanceOfType);
         public static GameObject Instantiate(GameObject original) => Engine.Clone(original);
     }
 
